@@ -96,9 +96,9 @@ public class GameEndDoor : MonoBehaviour
             // units/s, so from y = -1500 it takes 10 s.
             creditScroller.localPosition = new Vector3(creditScroller.localPosition.x, creditScroller.localPosition.y + scrollSpeed, creditScroller.localPosition.z);
         }
-        else if (scrolling && creditScroller.localPosition.y > 0f)
+        else if (scrolling && creditScroller.localPosition.y >= 0f)
         {
-            //Done scrolling
+            //Done scrolling (a scroll that lands exactly on 0 ends too)
             creditScroller.localPosition = Vector3.zero;
             scrolling = false;
             doneEverything = true;
