@@ -164,7 +164,6 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         public float spatialBlend, minDistance, maxDistance;
         public bool loop;
-        public bool isPlaying { get; private set; }
 
         public float volume
         {
@@ -172,7 +171,10 @@ namespace UnityEngine
             set => level = Math.Clamp(value, 0, 1);
         }
 
-        public void Play() => isPlaying = true;
+        // Nothing is played.
+        public void Play()
+        {
+        }
     }
 
     public enum KeyCode
