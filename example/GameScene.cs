@@ -32,6 +32,7 @@ public static class GameScene
         MannequinInteract.ManName.Elder, MannequinInteract.ManName.Criminal, MannequinInteract.ManName.Homeless,
         MannequinInteract.ManName.Mother, MannequinInteract.ManName.Sickness
     };
+    static readonly string[] spiritNames = { "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
 
     //Registers the scene and loads it
     public static void Load()
@@ -252,8 +253,9 @@ public static class GameScene
         var comments = Make("Comments", 63, 3, 0).AddComponent<PurgatoryManager>();
         var despawn = Make("CityDespawn", 63, 1, 4);
         Box(despawn, 6, 3, 1, true);
-        despawn.AddComponent<CityDespawn>().city = city;
-        despawn.GetComponent<CityDespawn>().commentCanvas = comments.gameObject;
+        var cityDespawn = despawn.AddComponent<CityDespawn>();
+        cityDespawn.city = city;
+        cityDespawn.commentCanvas = comments.gameObject;
         for (int i = 0; i < linked.Length; i++)
         {
             var comment = Make("Comment" + (i + 1), 63, 2, 8 + 8 * i);
@@ -261,7 +263,7 @@ public static class GameScene
             comment.AddComponent<Text>();
             comment.AddComponent<PurgatoryText>().boss = comments;
             //TwoPos is the first of each spirit's three values; GetMannequinState picks the real one
-            Spirit(new[] { "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" }[i], 63, 12 + 8 * i, SpiritInteract.ManName.TwoPos, textBox).mannequin = mannequins[linked[i]];
+            Spirit(spiritNames[i], 63, 12 + 8 * i, SpiritInteract.ManName.TwoPos, textBox).mannequin = mannequins[linked[i]];
         }
         var ten = Spirit("Ten", 63, 76, SpiritInteract.ManName.Ten, textBox);
         ten.endingText = endingText;
