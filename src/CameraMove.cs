@@ -57,12 +57,8 @@ public class CameraMove : MonoBehaviour
         pos.z = Mathf.Lerp(transform.localPosition.z, target.transform.position.z, lerp);
         transform.localPosition = pos;
 
-        //Rotation of Camera
-        Quaternion rot = transform.localRotation;
-        rot.w = Mathf.Lerp(transform.localRotation.w, target.transform.rotation.w, lerp);
-        rot.x = Mathf.Lerp(transform.localRotation.x, target.transform.rotation.x, lerp);
-        rot.y = Mathf.Lerp(transform.localRotation.y, target.transform.rotation.y, lerp);
-        rot.z = Mathf.Lerp(transform.localRotation.z, target.transform.rotation.z, lerp);
+        //Rotation of Camera (Quaternion.Lerp takes the shorter way and normalises)
+        Quaternion rot = Quaternion.Lerp(transform.localRotation, target.transform.rotation, lerp);
         transform.localRotation = rot;
 
         //Sets number to a higher value if camera is lifting off

@@ -35,9 +35,9 @@ public class CircleRunning : MonoBehaviour
             if (needsDirection)
             {
                 //Look at direction you are running toward
-                Vector3 direction = _centre - transform.position;
-                // Flattening y keeps the rotation to yaw only; the object turns to face the
-                // centre.
+                // The tangent of the circle: where the offset above is heading as the angle grows.
+                Vector3 direction = new Vector3(Mathf.Cos(_angle), 0, -Mathf.Sin(_angle));
+                // Flattening y keeps the rotation to yaw only.
                 direction.y = 0;
                 this.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(direction), Time.deltaTime * RotateSpeed);
             }

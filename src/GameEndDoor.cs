@@ -214,5 +214,7 @@ public class GameEndDoor : MonoBehaviour
     {
         //Fixes recursion bug issue
         OptionsManager.Manager.SetMasterVolume();
+        // Runs once, on the load after this door's Start: a destroyed door's handler must not pile up.
+        SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 }

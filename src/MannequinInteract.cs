@@ -110,13 +110,13 @@ public class MannequinInteract : MonoBehaviour
                 textTyper.HandlePrintNextClicked();
 
                 //Check endings
-                if ((textTyper.GetDialogueCount() == 0 && textTyper.GetNameString() == "TA-Yes01" || textTyper.GetNameString() == "LG-Yes01" || textTyper.GetNameString() == "TB-Yes01" || textTyper.GetNameString() == "E-Yes01" || textTyper.GetNameString() == "C-Yes01" || textTyper.GetNameString() == "H-Yes01" || textTyper.GetNameString() == "M-Yes01" || textTyper.GetNameString() == "S-Yes01" || textTyper.GetNameString() == "Su-Yes01")) //Last comment Good
+                if (textTyper.GetDialogueCount() == 0 && (textTyper.GetNameString() == "TA-Yes01" || textTyper.GetNameString() == "LG-Yes01" || textTyper.GetNameString() == "TB-Yes01" || textTyper.GetNameString() == "E-Yes01" || textTyper.GetNameString() == "C-Yes01" || textTyper.GetNameString() == "H-Yes01" || textTyper.GetNameString() == "M-Yes01" || textTyper.GetNameString() == "S-Yes01" || textTyper.GetNameString() == "Su-Yes01")) //Last comment Good
                 {
-                    // The result changes only when the current name is one of these keys; any
-                    // other line keeps the previous value.
+                    // The result changes only when no lines are left and the current name is one
+                    // of these keys; any other line keeps the previous value.
                     wasGoodEnding = true;
                 }
-                else if ((textTyper.GetDialogueCount() == 0 && textTyper.GetNameString() == "TA-No01" || textTyper.GetNameString() == "LG-No01" || textTyper.GetNameString() == "TB-No01" || textTyper.GetNameString() == "E-No01" || textTyper.GetNameString() == "C-No01" || textTyper.GetNameString() == "H-No01" || textTyper.GetNameString() == "M-No01" || textTyper.GetNameString() == "S-No01" || textTyper.GetNameString() == "Su-No01")) //Last comment bad
+                else if (textTyper.GetDialogueCount() == 0 && (textTyper.GetNameString() == "TA-No01" || textTyper.GetNameString() == "LG-No01" || textTyper.GetNameString() == "TB-No01" || textTyper.GetNameString() == "E-No01" || textTyper.GetNameString() == "C-No01" || textTyper.GetNameString() == "H-No01" || textTyper.GetNameString() == "M-No01" || textTyper.GetNameString() == "S-No01" || textTyper.GetNameString() == "Su-No01")) //Last comment bad
                 {
                     wasGoodEnding = false;
                 }
@@ -129,7 +129,7 @@ public class MannequinInteract : MonoBehaviour
         if(target != null)
         {
             //Lerp The looking
-            if (head != null && name != "Sickness")
+            if (head != null && manName != "Sickness")
             {
                 //Target
                 Vector3 direction = target.position - head.transform.position;

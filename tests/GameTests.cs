@@ -217,6 +217,11 @@ public class GameTests
         Assert.NotEqual("", comment.text);
         Assert.Equal(good > 0, comment.text.StartsWith("<i>"));
         Assert.InRange(comment.color.a, 0.3f, 0.7f);
+        //Staying long stops at full, so halfway through the 6 s fade-out it is half gone
+        Host.Run(4);
+        PlaceAt(63, 5.5f);
+        Host.Run(3);
+        Assert.InRange(comment.color.a, 0.4f, 0.6f);
     }
 
     [Theory]
