@@ -35,10 +35,9 @@ public class CircleRunning : MonoBehaviour
             if (needsDirection)
             {
                 //Look at direction you are running toward
-                // The tangent of the circle: where the offset above is heading as the angle grows.
-                Vector3 direction = new Vector3(Mathf.Cos(_angle), 0, -Mathf.Sin(_angle));
-                // Flattening y keeps the rotation to yaw only.
-                direction.y = 0;
+                // The offset turned a quarter: the circle's tangent as the angle grows, flat so the
+                // rotation stays yaw only.
+                Vector3 direction = new Vector3(offset.z, 0, -offset.x);
                 this.transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(direction), Time.deltaTime * RotateSpeed);
             }
         }

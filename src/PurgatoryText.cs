@@ -41,7 +41,8 @@ public class PurgatoryText : MonoBehaviour
             if (thisComment.isGood)
             {
                 // The alpha rises by 0.5 per second, so the text is fully visible after about 2
-                // seconds; it stops at 1, so the fade-out starts from full however long the player stays.
+                // seconds; it stops at 1, so the fade-out starts from full however long the player
+                // stays.
                 text.color = new Color(Color.white.r, Color.white.g, Color.white.b, Mathf.Min(1, text.color.a + Time.fixedDeltaTime * 0.5f));
             }
             else
