@@ -37,7 +37,7 @@ public class CameraMove : MonoBehaviour
             {
                 // Worked example: 30 frames counted over 0.5 s gives 60 fps. The frame that
                 // computes the value is not counted.
-                m_lastFramerate = (float)m_frameCounter / m_timeCounter;
+                m_lastFramerate = m_frameCounter / m_timeCounter;
                 m_frameCounter = 0;
                 m_timeCounter = 0.0f;
             }
@@ -58,8 +58,7 @@ public class CameraMove : MonoBehaviour
         transform.localPosition = pos;
 
         //Rotation of Camera (Quaternion.Lerp takes the shorter way and normalises)
-        Quaternion rot = Quaternion.Lerp(transform.localRotation, target.transform.rotation, lerp);
-        transform.localRotation = rot;
+        transform.localRotation = Quaternion.Lerp(transform.localRotation, target.transform.rotation, lerp);
 
         //Sets number to a higher value if camera is lifting off
         if (transform.localPosition.y > 6f)

@@ -139,7 +139,7 @@ public class MannequinInteract : MonoBehaviour
             }
 
             //When a specific mannequin has no no more lines and has interacted and is done talking, begin dissolving
-            if ((textTyper.GetDialogueCount() == 0 && hasTalked && textTyper.GetEndOfDialogue()))
+            if (textTyper.GetDialogueCount() == 0 && hasTalked && textTyper.GetEndOfDialogue())
             {
                 //Dissolve
                 //Particles
@@ -185,7 +185,7 @@ public class MannequinInteract : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // This matches the object name, not a tag. The object must carry PlayerLookAt.
-        if (other.name == ("Player"))
+        if (other.name == "Player")
         {
             interactSign.SetActive(true);
             target = other.GetComponent<PlayerLookAt>().head.transform;
@@ -195,7 +195,7 @@ public class MannequinInteract : MonoBehaviour
     //Sign disappears
     private void OnTriggerExit(Collider other)
     {
-        if (other.name == ("Player"))
+        if (other.name == "Player")
         {
             interactSign.SetActive(false);
             // Leaving range clears target, so the head turns back toward blankTarget.

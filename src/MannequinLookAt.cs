@@ -43,7 +43,7 @@ public class MannequinLookAt : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         //Lerp towards target
-        if (other.name == ("Player"))
+        if (other.name == "Player")
         {
             // The object named Player must carry PlayerLookAt.
             target = other.GetComponent<PlayerLookAt>().head.transform;
@@ -52,7 +52,7 @@ public class MannequinLookAt : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.name == ("Player"))
+        if (other.name == "Player")
         {
             target = null;
         }

@@ -66,11 +66,11 @@ public class SpiritController : MonoBehaviour
 
             animator.Play("SpiritAnim");
 
-            animator.SetFloat(("Speed"), 1);
+            animator.SetFloat("Speed", 1);
 
             // Holds the animation on its last frame once it finishes.
             if (animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1)
-                animator.SetFloat(("Speed"), +0);
+                animator.SetFloat("Speed", 0);
 
         }
         else if (doneTurn)
@@ -146,7 +146,7 @@ public class SpiritController : MonoBehaviour
         else
         {
             // Plays the turn animation in reverse; doneTurn is set only when it reaches the start.
-            animator.SetFloat(("Speed"), -1);
+            animator.SetFloat("Speed", -1);
             if (animator.GetCurrentAnimatorStateInfo(0).normalizedTime <= 0)
             {
                 animator.Play("Empty (Default)");

@@ -44,9 +44,7 @@ public class SpiritInteract : MonoBehaviour
         // Only Ten needs the full list of mannequins.
         if (manNames == SpiritInteract.ManName.Ten)
         {
-            var tmps = GameObject.FindGameObjectsWithTag("Target");
-
-            foreach (var item in tmps)
+            foreach (var item in GameObject.FindGameObjectsWithTag("Target"))
             {
                 mans.Add(item.GetComponent<MannequinInteract>());
             }

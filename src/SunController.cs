@@ -25,8 +25,7 @@ public class SunController : MonoBehaviour
                 float step = speed * Time.deltaTime;
                 // Lerping by a fixed fraction makes the light dim quickly at first and then more
                 // slowly, getting very close to zero without an exact end.
-                float intensity = Mathf.Lerp(sun.intensity, 0 , step);
-                sun.intensity = intensity;
+                sun.intensity = Mathf.Lerp(sun.intensity, 0, step);
             }
         }
     }
