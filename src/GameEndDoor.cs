@@ -81,11 +81,11 @@ public class GameEndDoor : MonoBehaviour
             //Set alpha of panel over 4 secs (Background Panel)
             creditsPanel.GetComponent<Image>().color = Color.Lerp(Color.clear, Color.white, Mathf.Min(1, (time += Time.fixedDeltaTime) / fadeTime));
 
-            // TwoSecBoss clears ended on its first step, so it is started only once.
+            // WaitThenScroll clears ended on its first step, so it is started only once.
             if (creditsPanel.GetComponent<Image>().color.a >= 1f)
             {
                 //CALL Coroutine for late credits, like 2 sec late
-                StartCoroutine(TwoSecBoss());
+                StartCoroutine(WaitThenScroll());
             }
         }
 
@@ -161,7 +161,7 @@ public class GameEndDoor : MonoBehaviour
     }
 
     //Wait for the 'go go go' and then start the credits
-    IEnumerator TwoSecBoss()
+    IEnumerator WaitThenScroll()
     {
         ended = false;
         yield return new WaitForSeconds(2f);

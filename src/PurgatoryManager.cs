@@ -53,17 +53,17 @@ public class PurgatoryManager : MonoBehaviour
         }
 
         // Becomes true if any mannequin was interacted with.
-        bool tmp = false;
+        bool anyInteracted = false;
 
         foreach(var item in isInteractedWith)
         {
             if (item)
-                tmp = true;
+                anyInteracted = true;
         }
 
         // Each call adds to finalComments without clearing it, so calling this again after an
         // interaction adds another set of comments.
-        if(tmp)
+        if(anyInteracted)
             FillFinalList();
     }
 
@@ -164,9 +164,9 @@ public class PurgatoryManager : MonoBehaviour
         if (finalComments.Count > 0)
         {
             int random = Random.Range(0, finalComments.Count);
-            CommentType tmp = finalComments[random];
+            CommentType comment = finalComments[random];
             finalComments.RemoveAt(random);
-            return tmp;
+            return comment;
         }
 
         return new CommentType(false, "");

@@ -18,7 +18,7 @@ public class SpiritInteract : MonoBehaviour
 
     public MannequinInteract mannequin;
     //Controllo finale 10
-    List<MannequinInteract> mans;
+    List<MannequinInteract> mannequins;
     int goodCount;
     int interactCount;
 
@@ -37,7 +37,7 @@ public class SpiritInteract : MonoBehaviour
         gotLines = false;
         firstLine = true;
 
-        mans = new List<MannequinInteract>();
+        mannequins = new List<MannequinInteract>();
         goodCount = 0;
         interactCount = 0;
 
@@ -46,7 +46,7 @@ public class SpiritInteract : MonoBehaviour
         {
             foreach (var item in GameObject.FindGameObjectsWithTag("Target"))
             {
-                mans.Add(item.GetComponent<MannequinInteract>());
+                mannequins.Add(item.GetComponent<MannequinInteract>());
             }
            
         }
@@ -124,7 +124,7 @@ public class SpiritInteract : MonoBehaviour
 
                 // The counts add to their earlier values; this runs only once because the collider
                 // is disabled below.
-                foreach (var item in mans)
+                foreach (var item in mannequins)
                 {
                     if(item.wasGoodEnding)
                     {
