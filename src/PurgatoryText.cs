@@ -38,16 +38,17 @@ public class PurgatoryText : MonoBehaviour
     {
         if (enteredOnce && !exitOnce)
         {
+            // The alpha rises by 0.5 per second, so the text is fully visible after about 2
+            // seconds; it stops at 1, so the fade-out starts from full however long the player
+            // stays.
+            float alpha = Mathf.Min(1, text.color.a + Time.fixedDeltaTime * 0.5f);
             if (thisComment.isGood)
             {
-                // The alpha rises by 0.5 per second, so the text is fully visible after about 2
-                // seconds; it stops at 1, so the fade-out starts from full however long the player
-                // stays.
-                text.color = new Color(Color.white.r, Color.white.g, Color.white.b, Mathf.Min(1, text.color.a + Time.fixedDeltaTime * 0.5f));
+                text.color = new Color(Color.white.r, Color.white.g, Color.white.b, alpha);
             }
             else
             {
-                text.color = new Color(badColor.r, badColor.g, badColor.b, Mathf.Min(1, text.color.a + Time.fixedDeltaTime * 0.5f));
+                text.color = new Color(badColor.r, badColor.g, badColor.b, alpha);
             }
 
         }
